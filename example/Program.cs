@@ -19,7 +19,7 @@ while ((line = Console.ReadLine()) != null)
     }
     if (words[0] == "wait")
     {
-        for (int i = 0; i < int.Parse(words[1]); i++)
+        for (int i = int.Parse(words[1]); i > 0; i--)
         {
             Engine.Frame();
         }
