@@ -9,6 +9,7 @@ public class SoundManager : MonoBehaviour {
     public static bool isSoundOn = true;
 
     public GameObject audio;
+    static SoundManager instance;
 
 	// Use this for initialization
 	void Start ()
@@ -21,7 +22,13 @@ public class SoundManager : MonoBehaviour {
             audioInstance.name = "Audio";
             DontDestroyOnLoad(audioInstance);
         }
-        // The manager lives across scenes, so soundButton may point to an old scene's image.
+        // The manager lives across scenes, so soundButton may point to an old scene's image; the
+        // one kept from an earlier menu visit goes, so that only this scene's manager stays.
+        if (instance != null)
+        {
+            Destroy(instance.gameObject);
+        }
+        instance = this;
         DontDestroyOnLoad(this);
 
         if (isSoundOn)
@@ -36,8 +43,7 @@ public class SoundManager : MonoBehaviour {
 
 	public void ButtonSoundOnOff()
     {
-        // The button is looked up again because the one from Start may belong to an unloaded
-        // scene.
+        // The button is looked up again in the loaded scene.
         soundButton = GameObject.Find("SoundState").GetComponent<Image>();
         isSoundOn = !isSoundOn;
         if (isSoundOn)
