@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The three methods play the light timer's green, yellow and red sounds, probably as animation
-/// events.
+/// The three methods play the light timer's green, yellow and red sounds as its animation events.
 /// </summary>
 public class TimerAudioPlay : MonoBehaviour {
 
